@@ -91,9 +91,9 @@ namespace AKProgramPlugin
             get => _selectedMonitor; set
             {
                 _selectedMonitor = value;
-                // Keeps the saved name in step with the chosen screen; a null screen clears the
-                // name.
-                MonitorName = value?.DeviceName;
+                // Keeps the saved name in step with the chosen screen; a null screen keeps the
+                // name, so the monitor is found again once it is attached.
+                MonitorName = value?.DeviceName ?? MonitorName;
                 OnPropertyChanged();
             }
         }
@@ -268,7 +268,7 @@ namespace AKProgramPlugin
                 SelectedMonitor = System.Windows.Forms.Screen.PrimaryScreen;
 
             // Looks up the saved name among the current screens. When that monitor is no longer
-            // attached the result is null and MonitorName is cleared through the setter.
+            // attached the result is null and MonitorName is kept.
             SelectedMonitor = System.Windows.Forms.Screen.AllScreens.FirstOrDefault(s => s.DeviceName == this.MonitorName);
             SetImage(ProgramPath);
 
@@ -326,11 +326,11 @@ namespace AKProgramPlugin
                             continue;
 
                         // Bring to front
-                        BringToFront(p.MainWindowTitle);
+                        BringToFront(p.MainWindowHandle);
 
-                        // SelectedMonitor can be null when the saved monitor is gone; the
-                        // exception that follows is swallowed by the catch below.
-                        var location = GetWindowPosition(this.MonitorPosition, SelectedMonitor.WorkingArea);
+                        // SelectedMonitor is null when the saved monitor is gone; the primary
+                        // screen is used then.
+                        var location = GetWindowPosition(this.MonitorPosition, (SelectedMonitor ?? System.Windows.Forms.Screen.PrimaryScreen).WorkingArea);
                         MoveWindow(p.MainWindowHandle, location.X, location.Y, location.Width, location.Height, true);
                     }
                 }
@@ -339,22 +339,24 @@ namespace AKProgramPlugin
                 // started.
                 if (processes == null || processes.Length == 0 || StartOnlyOnce == false)
                 {
-                    var process = new System.Diagnostics.Process();
-                    process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-                    process.StartInfo.FileName = this.ProgramPath;
-                    process.StartInfo.Arguments = this.ProgramParams;
-                    // Start throws for files that cannot be run; every exception in this method is
-                    // swallowed, so a key press never fails loudly.
-                    process.Start();
-
-                    // Wait for the process to prepare itself to accept windows messages
-                    process.WaitForInputIdle();
-
-                    // After our programm started, move it to the desired position, if a position was selected.                    
-                    if (MonitorPosition != MonitorPosition.Default)
+                    using (var process = new System.Diagnostics.Process())
                     {
-                        var location = GetWindowPosition(this.MonitorPosition, SelectedMonitor.WorkingArea);
-                        MoveWindow(process.MainWindowHandle, location.X, location.Y, location.Width, location.Height, true);
+                        process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+                        process.StartInfo.FileName = this.ProgramPath;
+                        process.StartInfo.Arguments = this.ProgramParams;
+                        // Start throws for files that cannot be run; every exception in this method is
+                        // swallowed, so a key press never fails loudly.
+                        process.Start();
+
+                        // Wait for the process to prepare itself to accept windows messages
+                        process.WaitForInputIdle();
+
+                        // After our programm started, move it to the desired position, if a position was selected.                    
+                        if (MonitorPosition != MonitorPosition.Default)
+                        {
+                            var location = GetWindowPosition(this.MonitorPosition, (SelectedMonitor ?? System.Windows.Forms.Screen.PrimaryScreen).WorkingArea);
+                            MoveWindow(process.MainWindowHandle, location.X, location.Y, location.Width, location.Height, true);
+                        }
                     }
                 }
             }
@@ -364,12 +366,9 @@ namespace AKProgramPlugin
         /// <summary>
         /// Brings a window to the front
         /// </summary>
-        /// <param name="title"></param>
-        private static void BringToFront(string title)
+        /// <param name="handle"></param>
+        private static void BringToFront(System.IntPtr handle)
         {
-            // Looks the window up again by its title, so another window with the same title may be
-            // brought to front instead.
-            var handle = FindWindow(null, title);
             if (handle == System.IntPtr.Zero)
                 return;
 
@@ -390,7 +389,8 @@ namespace AKProgramPlugin
             }
             // Uses the icon the shell would show for the file and stores it as PNG, since WPF
             // cannot use a GDI bitmap directly.
-            using (Bitmap bitmap = Icon.ExtractAssociatedIcon(exePath).ToBitmap())
+            using (Icon icon = Icon.ExtractAssociatedIcon(exePath))
+            using (Bitmap bitmap = icon.ToBitmap())
             {
                 var stream = new MemoryStream();
                 bitmap.Save(stream, ImageFormat.Png);
