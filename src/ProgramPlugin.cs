@@ -312,6 +312,9 @@ namespace AKProgramPlugin
                 // Processes are matched by file name only, so any running program with the same
                 // exe name counts, whatever its folder.
                 var processes = System.Diagnostics.Process.GetProcessesByName(Path.GetFileNameWithoutExtension(this.ProgramPath));
+                // SelectedMonitor is null when the saved monitor is gone; the primary screen is
+                // used then.
+                var monitor = SelectedMonitor ?? System.Windows.Forms.Screen.PrimaryScreen;
 
                 // If the current program is already running and we use a predefined position we just 
                 // move the programm to the desired location.
@@ -328,9 +331,7 @@ namespace AKProgramPlugin
                         // Bring to front
                         BringToFront(p.MainWindowHandle);
 
-                        // SelectedMonitor is null when the saved monitor is gone; the primary
-                        // screen is used then.
-                        var location = GetWindowPosition(this.MonitorPosition, (SelectedMonitor ?? System.Windows.Forms.Screen.PrimaryScreen).WorkingArea);
+                        var location = GetWindowPosition(this.MonitorPosition, monitor.WorkingArea);
                         MoveWindow(p.MainWindowHandle, location.X, location.Y, location.Width, location.Height, true);
                     }
                 }
@@ -354,7 +355,7 @@ namespace AKProgramPlugin
                         // After our programm started, move it to the desired position, if a position was selected.                    
                         if (MonitorPosition != MonitorPosition.Default)
                         {
-                            var location = GetWindowPosition(this.MonitorPosition, (SelectedMonitor ?? System.Windows.Forms.Screen.PrimaryScreen).WorkingArea);
+                            var location = GetWindowPosition(this.MonitorPosition, monitor.WorkingArea);
                             MoveWindow(process.MainWindowHandle, location.X, location.Y, location.Width, location.Height, true);
                         }
                     }
