@@ -16,7 +16,7 @@ namespace AKProgramPlugin
         private bool _isSelected;
         private bool _isMain;
         private double _monitorWidth;
-        private double _monitorHight;
+        private double _monitorHeight;
         private double _xPosition;
         private double _yPosition;
         private string _description;
@@ -76,11 +76,11 @@ namespace AKProgramPlugin
 
         public double MonitorHeight
         {
-            get => _monitorHight; set
+            get => _monitorHeight; set
             {
-                if (_monitorHight != value)
+                if (_monitorHeight != value)
                 {
-                    _monitorHight = value;
+                    _monitorHeight = value;
                     OnPropertyChanged();
                 }
             }

@@ -35,7 +35,7 @@ namespace AKProgramPlugin
         private string _monitorName;
         private double _totalMonitorWidth;
         private double _maxMonitorHeight;
-        private System.Collections.ObjectModel.ObservableCollection<MonitorViewModel> _montiors;        
+        private System.Collections.ObjectModel.ObservableCollection<MonitorViewModel> _monitors;        
         #endregion
 
         #region Constructor
@@ -130,9 +130,9 @@ namespace AKProgramPlugin
         [IgnoreDataMember]
         public System.Collections.ObjectModel.ObservableCollection<MonitorViewModel> MonitorVMs
         {
-            get => _montiors; set
+            get => _monitors; set
             {
-                _montiors = value;
+                _monitors = value;
                 OnPropertyChanged();
             }
         }
