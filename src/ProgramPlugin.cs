@@ -290,8 +290,7 @@ namespace AKProgramPlugin
             // Show open file dialog box
             if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string filename = openFileDialog.FileName;
-                this.ProgramPath = filename;
+                this.ProgramPath = openFileDialog.FileName;
             }
         }
 

@@ -11,9 +11,6 @@ namespace AKProgramPlugin.View
         public MonitorView()
         {
             InitializeComponent();
-            // Reads DataContext straight after InitializeComponent; it is null here unless
-            // inherited later, and the cast then yields null.
-            var vm = (MonitorViewModel)DataContext;
         }
     }
 }
