@@ -369,9 +369,6 @@ namespace AKProgramPlugin
         /// <param name="handle"></param>
         private static void BringToFront(System.IntPtr handle)
         {
-            if (handle == System.IntPtr.Zero)
-                return;
-
             SetForegroundWindow(handle);
         }
 
